@@ -1,0 +1,8 @@
+namespace TypeInfomation
+{
+    public interface ITable
+    {
+        void printTable();
+        string getTable();
+    }
+}
