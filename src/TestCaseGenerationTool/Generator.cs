@@ -899,11 +899,13 @@ namespace TestCaseGenerationTool
                 alfList.Clear();
 
                 // Moves the slot forward directly rather than through operandTable.Next, and there
-                // is no matching Back afterwards.
+                // is no matching Back afterwards; a boundary slot written by the first branch is
+                // stepped over first.
                 foreach (string str in operandTable.Keys)
                 {
                     if (!sym.IsAsSym(str))
                     {
+                        if (Setting.GenerateBoundaryCase) operandTable[str].NextMove();
                         operandTable[str].Next();
                     }
                 }

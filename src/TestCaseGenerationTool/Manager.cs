@@ -153,6 +153,9 @@ namespace TestCaseGenerationTool
 		}
 
 		private void SetupOperandTable(ReadSpecification rs){
+				module.SetTypeDeclaration(rs.GetTypeDeclarationText());
+				var textReader = new StringReader(TextControl.PackSpace(module.GetTypeDeclaration()));
+				ReadTypeDefinition(textReader);
 				for(int i=0;i<rs.GetNameList().Count();i++){
 					
 					
@@ -186,15 +189,13 @@ namespace TestCaseGenerationTool
 					}
 					module.AddProcess(process);
 				}
-				
-				
-				module.SetTypeDeclaration(rs.GetTypeDeclarationText());
-				var textReader = new StringReader(TextControl.PackSpace(module.GetTypeDeclaration()));
-				ReadTypeDefinition(textReader);
 		}
 
 
 			private void SetupOperandTableOnlyOneProcess(ReadSpecification rs){
+				module.SetTypeDeclaration(rs.GetTypeDeclarationText());
+				var textReader = new StringReader(TextControl.PackSpace(module.GetTypeDeclaration()));
+				ReadTypeDefinition(textReader);
 				NTVTable nvTable = new NTVTable();
 				NTVTable outTable = new NTVTable();
 				NTVTable errTable = new NTVTable();
@@ -222,11 +223,6 @@ namespace TestCaseGenerationTool
 					}
 				}
 				module.AddProcess(process);
-				
-				
-				module.SetTypeDeclaration(rs.GetTypeDeclarationText());
-				var textReader = new StringReader(TextControl.PackSpace(module.GetTypeDeclaration()));
-				ReadTypeDefinition(textReader);
 		}
 		
 		
@@ -234,6 +230,7 @@ namespace TestCaseGenerationTool
 			StreamReader sr = null;
 			StreamWriter sw = null;
 			try {
+				varTable.Clear();
 				sw = new StreamWriter("ERPN.txt", false, Encoding.GetEncoding("Shift_JIS"));
 				sr = new StreamReader(RPNFILENAME, Encoding.GetEncoding("Shift_JIS"));
 				string line;
@@ -280,6 +277,7 @@ namespace TestCaseGenerationTool
 			StreamReader sr = null;
 			StreamWriter sw = null;
 			try {
+				varTable.Clear();
 				sw = new StreamWriter("ERPN.txt", false, Encoding.GetEncoding("Shift_JIS"));
 				sr = new StreamReader(RPNFILENAME, Encoding.GetEncoding("Shift_JIS"));
 				string line ;
@@ -336,6 +334,9 @@ namespace TestCaseGenerationTool
 			NTVTable newTable = new NTVTable();
 			newTable.AddTableContents(table);
 			record.Add(new TestData(newTable,compositeTypeTable));
+			foreach(string key in newTable.Keys) {
+				if(!varTable.ContainsKey(key))	varTable.Add(key, newTable[key]);
+			}
 		}
 		private void readFSF(TextReader sr,NTVTable table) {
 			Generator gen = new Generator(typeDefineTable,compositeTypeTable,table,opInfo);

@@ -1,0 +1,107 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using TestCaseGenerationTool;
+using TypeInfomation;
+using Xunit;
+
+namespace TestCaseGenerationTool.Tests
+{
+	public class ManagerJobTests : EngineTest{
+		[Fact]
+		public void GeneratesValuesSatisfyingEachProcessOfTheSample(){
+			Manager manager = new Manager();
+			manager.TCGfromXML(SAMPLE);
+			Module module = manager.GetModule();
+
+			Assert.Equal(new[] {"Withdraw", "Deposit", "CheckPin", "SelectNote"}, module.GetProcessList().Select(p => p.name));
+			Process withdraw = module.GetProcess("Withdraw");
+			Assert.Equal("nat0", withdraw.GetTable()["amount"].type);
+			int amount = Values(withdraw, "amount")[0], balance = Values(withdraw, "balance")[0];
+			Assert.True(amount > 0 && amount <= balance);
+			Assert.True(Values(module.GetProcess("Deposit"), "balance")[0] >= 0);
+
+			NTVTable pin = module.GetProcess("CheckPin").GetTable();
+			Assert.Equal("1234", pin["pin"].values[0]);
+			Assert.True(int.Parse(pin["tries"].values[1]) >= 3);
+
+			string notes = module.GetProcess("SelectNote").GetTable()["notes"].GetValue();
+			Assert.Equal(2, TextControl.GetListFromString(notes).Count);
+		}
+
+		[Fact]
+		public void ErrorCasesBreakTheCondition(){
+			Setting.GenerateErrorCase = true;
+			Manager manager = new Manager();
+			manager.TCGfromXML(SAMPLE);
+
+			NTVTable pin = manager.GetModule().GetProcess("CheckPin").GetErrorCaseTable();
+			Assert.NotEqual("1234", pin["pin"].GetValue());
+			Assert.True(int.Parse(pin["tries"].GetValue()) < 3);
+			string notes = manager.GetModule().GetProcess("SelectNote").GetErrorCaseTable()["notes"].GetValue();
+			Assert.NotEqual(2, TextControl.GetListFromString(notes).Count);
+		}
+
+		[Fact]
+		public void GeneratesOneProcessFromAConditionText(){
+			Manager manager = new Manager();
+			manager.TCGfromProcess("Withdraw", "pre amount > 100 and balance = amount post newBalance = 0", SAMPLE);
+
+			Process withdraw = manager.GetModule().GetProcessList().Single();
+			Assert.True(Values(withdraw, "amount")[0] > 100);
+			Assert.Equal(Values(withdraw, "amount")[0], Values(withdraw, "balance")[0]);
+		}
+
+		[Fact]
+		public void BoundaryCasesKeepEveryBranchOfAnOr(){
+			Setting.GenerateBoundaryCase = true;
+			Manager manager = new Manager();
+			manager.TCGfromProcess("CheckPin", "pre true post pin = 1234 and accepted = true or tries >= 3 and accepted = false", SAMPLE);
+
+			NTVTable table = manager.GetModule().GetProcess("CheckPin").GetTable();
+			Assert.Equal("1234", table["pin"].values[0]);
+			Assert.Equal(3, int.Parse(table["tries"].values[2]));
+			Assert.Equal(13, int.Parse(table["tries"].values[3]));
+		}
+
+		[Fact]
+		public void ConvertsShiftJisTextAndStringToXmlThatGenerates(){
+			string text = "type\n金額 = nat0;\nprocess Pay(price:金額,paid:金額)change:金額\npre paid >= price and price > 0 \npost change = paid - price\nend_process;\n";
+			File.WriteAllText("pay.txt", text, Encoding.GetEncoding("Shift_JIS"));
+			Manager manager = new Manager();
+
+			Assert.Equal("OK", manager.TextToXML("pay.txt", "pay.xml"));
+			manager.TCGfromXML("pay.xml");
+			Process pay = manager.GetModule().GetProcess("Pay");
+			Assert.Equal("nat0", pay.GetTable()["price"].type);
+			Assert.True(Values(pay, "paid")[0] >= Values(pay, "price")[0]);
+
+			Assert.Equal("OK", manager.TextToXML(text, "pay2.xml"));
+			Assert.Equal(File.ReadAllText("pay.xml"), File.ReadAllText("pay2.xml"));
+		}
+
+		[Fact]
+		public void EvaluatesAConditionOnGivenValues(){
+			Manager manager = new Manager();
+			NTVTable table = new NTVTable();
+			table.AddTable("amount", "nat0", "5");
+			table.AddTable("balance", "nat0", "10");
+			Assert.Equal("true", manager.Evaluate("amount > 0 and amount <= balance", table));
+
+			table.SetNameValue("amount", "11");
+			Assert.Equal("false", manager.Evaluate("amount > 0 and amount <= balance", table));
+		}
+
+		[Fact]
+		public void SavesGeneratedValuesAsCsv(){
+			Manager manager = new Manager();
+			manager.TCGfromXML(SAMPLE);
+			manager.SaveTC_AsCSVfile("tc.csv");
+
+			string amount = File.ReadAllLines("tc.csv").Single(line => line.StartsWith("amount,"));
+			string[] fields = amount.Split(',');
+			Assert.Equal("nat0", fields[1].Trim());
+			Assert.True(int.Parse(fields[2]) > 0);
+		}
+	}
+}
