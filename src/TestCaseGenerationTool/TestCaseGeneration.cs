@@ -142,6 +142,7 @@ namespace TestCaseGenerationTool
 			reader.SetProcessHead(name, headBox.Text, fileName);
 			if(nameBox.Text != name)	reader.SetProcessName(name, nameBox.Text, fileName);
 			OpenSpecification(fileName);
+			processBox.SelectedItem = nameBox.Text;
 		}
 
 		private void SaveAsNew()	{
