@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text;
+using ConsoleApplication1;
 using TestCaseGenerationTool;
 using TypeInfomation;
 using Xunit;
@@ -40,6 +41,29 @@ namespace TestCaseGenerationTool.Tests
 			Assert.True(int.Parse(pin["tries"].GetValue()) < 3);
 			string notes = manager.GetModule().GetProcess("SelectNote").GetErrorCaseTable()["notes"].GetValue();
 			Assert.NotEqual(2, TextControl.GetListFromString(notes).Count);
+		}
+
+		[Fact]
+		public void UnsolvableAndVariableFreeConditionsLeaveValuesNil(){
+			Setting.GenerateErrorCase = true;
+			File.WriteAllText("misc.xml", "<module name=\"M\"><typeDeclaration></typeDeclaration><processList>"
+				+ "<process name=\"Pick\" head=\"(s:seqofnat0)h:nat0\">pre len(s) = 3 post h = hd(s)</process>"
+				+ "<process name=\"Inc\" head=\"(x:nat0)y:nat0\">pre true post y = x + 1</process>"
+				+ "<process name=\"Half\" head=\"(n:nat0)h:nat0\">pre n &gt; 1 post h = n div 2</process>"
+				+ "</processList></module>");
+			Manager manager = new Manager();
+			manager.TCGfromXML("misc.xml");
+			Module module = manager.GetModule();
+
+			Assert.Equal(3, TextControl.GetListFromString(module.GetProcess("Pick").GetTable()["s"].GetValue()).Count);
+			Assert.Equal("nil", module.GetProcess("Inc").GetTable()["x"].GetValue());
+			Assert.Equal(new[] {2}, Values(module.GetProcess("Half"), "n"));
+			Assert.Equal("1", module.GetProcess("Half").GetErrorCaseTable()["n"].GetValue());
+
+			manager.GenFSFfromXML(new ReadSpecification(SAMPLE));
+			manager.GenFixRPN();
+			Assert.Equal("OK", manager.TCGfromModuleInfo());
+			Assert.NotEqual("1234", manager.GetModule().GetProcess("CheckPin").GetErrorCaseTable()["pin"].GetValue());
 		}
 
 		[Fact]

@@ -101,7 +101,7 @@ namespace TestCaseGenerationTool
                 modifyVarList.Clear();
                 sym.ClearAll();
                 ReadPrePost(fsf);
-
+                if (sym.Count == 0) break;
 
 
                 //再帰計算
@@ -460,6 +460,7 @@ namespace TestCaseGenerationTool
          *アソシエーションの論理演算子を反転するメソッド．
          */
         private void ReverseOperatorForAsmOperand(string operand) {
+            if (!operandTable.Keys.Contains(operand)) return;
             string[] spAsOperand = operandTable[operand].GetValue().Split(' ');
             string reverseOperator = Reverse(spAsOperand.Last());
             spAsOperand[spAsOperand.Count() - 1] = reverseOperator;
@@ -873,9 +874,9 @@ namespace TestCaseGenerationTool
 
             if (op.Equals("not"))
             {
-                Println("before not:" + operandTable[tokens[0]].GetValue().Split(' ').Last());
+                Println("before not:" + operandTable.GetValueFromName(tokens[0]).Split(' ').Last());
                 ReverseOperatorForAsmOperand(tokens[0]);
-                Println("after not:" + operandTable[tokens[0]].GetValue().Split(' ').Last());
+                Println("after not:" + operandTable.GetValueFromName(tokens[0]).Split(' ').Last());
                 TCGStart(tokens[0]);
                 ReverseOperatorForAsmOperand(tokens[0]);
             }
@@ -967,7 +968,7 @@ namespace TestCaseGenerationTool
             if (op.Equals("<>"))
             {
 
-                while (RandomGenerate(operand1, operand2) == false) { }
+                for (int i = 0; i < Setting.tryTimes && RandomGenerate(operand1, operand2) == false; i++) { }
 
 
             }

@@ -271,6 +271,7 @@ namespace TestCaseGenerationTool
 			}
 			finally {
 				if(sr != null)	sr.Close();
+				if(sw != null)	sw.Close();
 			}
 		}
 		private void TCGfromModuleProcess(string name) {
@@ -309,6 +310,7 @@ namespace TestCaseGenerationTool
 			}
 			finally {
 				if(sr != null)	sr.Close();
+				if(sw != null)	sw.Close();
 			}
 		}
 		private void OnlyTCG(StreamReader sr) {
