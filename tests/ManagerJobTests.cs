@@ -41,6 +41,13 @@ namespace TestCaseGenerationTool.Tests
 			Assert.True(int.Parse(pin["tries"].GetValue()) < 3);
 			string notes = manager.GetModule().GetProcess("SelectNote").GetErrorCaseTable()["notes"].GetValue();
 			Assert.NotEqual(2, TextControl.GetListFromString(notes).Count);
+
+			File.WriteAllText("neg.xml", "<module name=\"M\"><typeDeclaration></typeDeclaration><processList>"
+				+ "<process name=\"Neg\" head=\"(x:nat0,y:nat0)z:nat0\">pre not (x &gt; 5) and y &gt; 2 post z = x</process></processList></module>");
+			manager.TCGfromXML("neg.xml");
+			NTVTable neg = manager.GetModule().GetProcess("Neg").GetErrorCaseTable();
+			Assert.True(int.Parse(neg["x"].values[0]) > 5);
+			Assert.True(int.Parse(neg["y"].values[1]) <= 2);
 		}
 
 		[Fact]
@@ -74,6 +81,38 @@ namespace TestCaseGenerationTool.Tests
 			Process withdraw = manager.GetModule().GetProcessList().Single();
 			Assert.True(Values(withdraw, "amount")[0] > 100);
 			Assert.Equal(Values(withdraw, "amount")[0], Values(withdraw, "balance")[0]);
+
+			Setting.GenValue = 1;
+			manager.genMethod = 1;
+			manager.TCGfromProcess("Withdraw", "pre amount > 100 and balance = amount post newBalance = 0", SAMPLE);
+			Assert.True(Values(manager.GetModule().GetProcess("Withdraw"), "amount")[0] > 100);
+
+			File.WriteAllText("overlap.xml", "<module name=\"M\"><typeDeclaration></typeDeclaration><processList>"
+				+ "<process name=\"Differ\" head=\"(x:nat0,xy:nat0)c:nat0\">pre x &lt;&gt; xy post c = x</process></processList></module>");
+			manager.TCGfromProcess("Differ", "pre x <> xy post c = x", "overlap.xml");
+			Process differ = manager.GetModule().GetProcess("Differ");
+			Assert.NotEqual(Values(differ, "x")[0], Values(differ, "xy")[0]);
+		}
+
+		[Fact]
+		public void ModifyGivesItsVariableTheNewFieldValue(){
+			File.WriteAllText("modify.xml", "<module name=\"M\"><typeDeclaration>\nPoint = composed of\nx: nat0\ny: nat0\nend;\n</typeDeclaration><processList>"
+				+ "<process name=\"Move\" head=\"(p:Point,v:nat0,r:Point)q:Point\">pre modify(p, x -&gt; v) = r post q = r</process></processList></module>");
+			Manager manager = new Manager();
+			manager.TCGfromXML("modify.xml");
+
+			NTVTable move = manager.GetModule().GetProcess("Move").GetTable();
+			Assert.Equal(TextControl.GetListFromString(move["r"].GetValue())[0], move["v"].GetValue());
+		}
+
+		[Fact]
+		public void RegeneratesOneProcessOfTheLoadedModuleWithErrorCases(){
+			Setting.GenerateErrorCase = true;
+			Manager manager = new Manager();
+			manager.TCGfromXML(SAMPLE);
+			manager.TCGfromProcessNoUpdateOutTable("CheckPin", "pre tries < 100 post accepted = true", SAMPLE);
+
+			Assert.True(int.Parse(manager.GetModule().GetProcess("CheckPin").GetErrorCaseTable()["tries"].GetValue()) >= 100);
 		}
 
 		[Fact]
@@ -90,11 +129,12 @@ namespace TestCaseGenerationTool.Tests
 
 		[Fact]
 		public void ConvertsShiftJisTextAndStringToXmlThatGenerates(){
-			string text = "type\n金額 = nat0;\nprocess Pay(price:金額,paid:金額)change:金額\npre paid >= price and price > 0 \npost change = paid - price\nend_process;\n";
+			string text = "const\nLimit = 100;\ntype\n金額 = nat0;\nprocess Pay(price:金額,paid:金額)change:金額\npre paid >= price and price > 0 \npost change = paid - price\nend_process;\n";
 			File.WriteAllText("pay.txt", text, Encoding.GetEncoding("Shift_JIS"));
 			Manager manager = new Manager();
 
 			Assert.Equal("OK", manager.TextToXML("pay.txt", "pay.xml"));
+			Assert.Contains("Limit = 100;", File.ReadAllText("pay.xml"));
 			manager.TCGfromXML("pay.xml");
 			Process pay = manager.GetModule().GetProcess("Pay");
 			Assert.Equal("nat0", pay.GetTable()["price"].type);

@@ -175,17 +175,18 @@ namespace AutoTestCaseGeneration
             string line = "";
             string[] tokens;
             int state = 0;
+            StreamReader sr = null;
             try
             {
                 // The path is relative to the working directory and the file is decoded as
                 // Shift_JIS. Any exception, such as a missing file or a malformed line, stops
                 // reading and only its message is printed.
-                StreamReader sr = new StreamReader(@"text06.txt", Encoding.GetEncoding("Shift_JIS"));
+                sr = new StreamReader(@"text06.txt", Encoding.GetEncoding("Shift_JIS"));
 
                 while (sr.Peek() > -1)
                 {
                     line = sr.ReadLine();
-                    tokens = line.Split(' ');
+                    tokens = line.Trim().Split(' ');
                     // The "type" header only switches state and is skipped. A "process" line is
                     // not skipped, because it begins the signature and is passed on to
                     // readProcess.
@@ -221,6 +222,10 @@ namespace AutoTestCaseGeneration
             catch(Exception e)
             {
                 Console.WriteLine(e.Message);
+            }
+            finally
+            {
+                if (sr != null) sr.Close();
             }
         }
 
@@ -284,9 +289,10 @@ namespace AutoTestCaseGeneration
                     p = p.Remove(0, 7);
                     f = p.Split('(')[0];
                     p = p.Split('(')[1].TrimEnd('{', ')');
-                    // This drops the first 10 characters of the collected condition text and
-                    // throws if there are fewer.
-                    c = c.Remove(0, 10);
+                    // This drops the first 10 characters of the collected condition text, which a
+                    // process with no condition part does not have.
+                    if (c.Length >= 10)
+                        c = c.Remove(0, 10);
                     readArgs(p);
                     // typeTable is printed and then cleared so that each process reports only its
                     // own arguments.

@@ -56,7 +56,7 @@ namespace AutoTestCaseGeneration
             {
                 key = generateKeyStringValue();
             }
-            string anOtherKey = generateKeyStringValue();
+            string anOtherKey = getKeyNotContainList(map.Keys.ToList());
             testCase.addOperand1(anOtherKey);
             map.Add(anOtherKey, result);
 
@@ -99,7 +99,7 @@ namespace AutoTestCaseGeneration
             map.Clear();
             foreach (string rng in result)
             {
-                if (map.Keys.Contains(rng))
+                if (map.Values.Contains(rng))
                     continue;
                 string key = getKeyNotContainList(map.Keys.ToList());
                 map.Add(key, rng);
@@ -219,7 +219,7 @@ namespace AutoTestCaseGeneration
         }
 
         /// <summary>
-        /// Range subtraction. Operand2 keeps range items that are not result keys. A value outside
+        /// Range subtraction. Operand2 keeps range items that are not result values. A value outside
         /// both the result values and operand2 is added to operand2 and given to one extra entry,
         /// so subtracting the range removes only that entry.
         /// </summary>
@@ -228,7 +228,7 @@ namespace AutoTestCaseGeneration
             TestCase testCase = new TestCase();
             foreach (string item in range)
             {
-                if (!result.Keys.Contains(item))
+                if (!result.Values.Contains(item))
                     testCase.addOperand2(item);
             }
             foreach (KeyValuePair<string, string> kv in result)

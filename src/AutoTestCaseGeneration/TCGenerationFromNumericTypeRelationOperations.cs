@@ -158,8 +158,8 @@ namespace AutoTestCaseGeneration
                         if (lv2 != 0 || (lv2 == 0 && res == 0))
                         {
                             // This is integer division. For example, res = 12 and a constant of 4
-                            // give 3.
-                            lv1 = res / lv2;
+                            // give 3. With a constant of 0 and res = 0 any value solves it.
+                            lv1 = lv2 != 0 ? res / lv2 : generator.random.Next(10) + 1;
                         }
                         else
                         {
@@ -188,8 +188,9 @@ namespace AutoTestCaseGeneration
                             else
                             {
                                 // The constant is the dividend here, so c / x = res gives x = c /
-                                // res. For example, 12 / x = 3 gives x = 4.
-                                lv1 = lv2 / res;
+                                // res. For example, 12 / x = 3 gives x = 4. With c = 0 and res = 0
+                                // any non-zero x solves it.
+                                lv1 = res != 0 ? lv2 / res : generator.random.Next(10) + 1;
                             }
                         }
                         break;
@@ -269,8 +270,9 @@ namespace AutoTestCaseGeneration
                         break;
 
                     case "div":
-                        // "div" stores both operands truncated to int, and the first is the
-                        // truncated divisor times res.
+                        // "div" stores both operands as int: the divisor is drawn from 1..10 and the
+                        // first is the divisor times res, truncated.
+                        lv2 = generator.random.Next(10) + 1;
                         testcase.add("" + ((int)((int)lv2 * res)), "" + (int)lv2);
                         return testcase;
 
@@ -312,7 +314,7 @@ namespace AutoTestCaseGeneration
                     case "*":
                         if (lv2 != 0.0 || (lv2 == 0 && res == 0))
                         {
-                            lv1 = res / lv2;
+                            lv1 = lv2 != 0.0 ? res / lv2 : generateFloatValue(10);
                         }
                         else
                         {
@@ -340,7 +342,7 @@ namespace AutoTestCaseGeneration
                             }
                             else
                             {
-                                lv1 = lv2 / res;
+                                lv1 = res != 0 ? lv2 / res : generateFloatValue(10);
                             }
                         }
                         break;
@@ -348,13 +350,13 @@ namespace AutoTestCaseGeneration
                     case "div":
                         if (op1isv)
                         {
-                            // With one constant, "div" stores only the truncated solution in
-                            // operand1 and returns at once, whichever side was the variable.
+                            // With one constant, "div" stores only the truncated solution on the
+                            // variable's side and returns at once.
                             testcase.addOperand1("" + (int)(res * lv2));
                         }
                         else
                         {
-                            testcase.addOperand1("" + (int)(lv2 / res));
+                            testcase.addOperand2("" + (int)(lv2 / res));
                         }
                         return testcase;
 
@@ -456,8 +458,8 @@ namespace AutoTestCaseGeneration
         private void addTestCase(String operand1, String operand2, TestCase testcase)
         {
             // An operand that names an intermediate relation is solved again, using the value just
-            // found as its result. An operand with a declared type has its value recorded.
-            // valueTable.Add throws if the name already has a value.
+            // found as its result. An operand with a declared type has its value recorded, and a
+            // name that already has a value takes the new one.
             Console.WriteLine("op1 = " + operand1 + " op2 = " + operand2);
             //operand1がrelationTableに登録されているかどうか
             if (relationTable.ContainsKey(operand1))
@@ -469,7 +471,7 @@ namespace AutoTestCaseGeneration
             {
                 //valueTableに型と値のペアを追加 typeTableに登録されているかどうか
                 Console.WriteLine("add " + operand1 + " = " + testcase.getOperand1()[0]);
-                valueTable.Add(operand1, testcase.getOperand1()[0]);
+                valueTable[operand1] = testcase.getOperand1()[0];
             }
 
             //operand2
@@ -482,7 +484,7 @@ namespace AutoTestCaseGeneration
             {
                 //valueTableに型と値のペアを追加
                 Console.WriteLine("add " + operand2 + " = " + testcase.getOperand2()[0]);
-                valueTable.Add(operand2, testcase.getOperand2()[0]);
+                valueTable[operand2] = testcase.getOperand2()[0];
             }
         }
 
@@ -590,6 +592,11 @@ namespace AutoTestCaseGeneration
                 result = operand1;
                 relationalOperator = reverseROP(relationalOperator);
             }
+            else
+            {
+                // With no arithmetic relation, operand1 is itself the variable that is compared.
+                result = operand2;
+            }
 
             //collect=(x:int<10,y=12)とかがきた場合の処理
             if (typeTable.Keys.Contains(result))
@@ -608,7 +615,10 @@ namespace AutoTestCaseGeneration
             result = genResultFromRelationalOperator(result, type, relationalOperator);
 
             //発見したrelationからtestcase生成
-            generateTestCase(relation, result);
+            if (relation == "")
+                valueTable[operand1] = result;
+            else
+                generateTestCase(relation, result);
             // If that variable is itself the name of a relation, that relation is also solved for
             // the same value.
             if (relationTable.Keys.Contains(valueResult))
@@ -817,6 +827,7 @@ namespace AutoTestCaseGeneration
         public void start()
         {
             String line1, line2;
+            StreamReader sr = null;
 
             //configの{ }を分割
             char[] split = { '{', '}' };
@@ -824,7 +835,7 @@ namespace AutoTestCaseGeneration
             try
             {
                 // The file is read as Shift_JIS from the working directory.
-                StreamReader sr = new StreamReader("text01.txt", Encoding.GetEncoding("Shift_JIS"));
+                sr = new StreamReader("text01.txt", Encoding.GetEncoding("Shift_JIS"));
                 while (sr.Peek() > -1)
                 {
                     // The tables are reset for each specification. A non-empty line is always read
@@ -857,6 +868,10 @@ namespace AutoTestCaseGeneration
                 // Any exception ends the whole run after printing its message. Lines not yet read
                 // are skipped.
                 Console.WriteLine(e.Message);
+            }
+            finally
+            {
+                if (sr != null) sr.Close();
             }
         }
 

@@ -42,14 +42,10 @@ namespace AutoTestCaseGeneration
             this.compositeTypeTable = compositeTypeTable;
         }
 
-        /// <summary>
-        /// Closes standard error after writing, so any later error message from this instance is
-        /// not written.
-        /// </summary>
         private void error(string message)
         {
             Console.Error.WriteLine(message);
-            Console.Error.Close();
+            Console.Error.Flush();
         }
 
         private void showln(string message)

@@ -117,14 +117,15 @@ namespace AutoTestCaseGeneration
             }
             string tstr;
             // Adds one value not in result to operand 1 so the intersection is exactly result, not
-            // all of operand 1. This loops until a fresh value comes up, which never ends if the
-            // element type cannot give one.
+            // all of operand 1. If the element type gives no fresh value, operand 1 stays result.
+            int cnt = 0;
             do
             {
                 tstr = generateStringValue();
-            } while (set1.Contains(tstr));
+            } while (set1.Contains(tstr) && cnt++ < 10000);
 
-            set1.Add(tstr);
+            if (!set1.Contains(tstr))
+                set1.Add(tstr);
             t.setOperand1(set1);
             t.setOperand2(result);
             return t;
@@ -132,12 +133,20 @@ namespace AutoTestCaseGeneration
         private TypeInfomation.TestCase TCGenerationFromDiff(List<string> set1, List<string> set2, List<string> result)
         {
             TypeInfomation.TestCase t = new TypeInfomation.TestCase();
-            // The same new value goes into both operands, so it is removed by the difference and
-            // result remains. If that value is already in result it is removed too.
+            // The same new value, one not in result, goes into both operands, so it is removed by
+            // the difference and result remains.
             t.setOperand1(result);
-            string s = generateStringValue();
-            t.addOperand1(s);
-            t.addOperand2(s);
+            string s;
+            int cnt = 0;
+            do
+            {
+                s = generateStringValue();
+            } while (result.Contains(s) && cnt++ < 10000);
+            if (!result.Contains(s))
+            {
+                t.addOperand1(s);
+                t.addOperand2(s);
+            }
             return t;
         }
 

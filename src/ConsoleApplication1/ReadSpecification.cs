@@ -151,13 +151,13 @@ namespace ConsoleApplication1
         /// </summary>
         public void ReadOnlyOneProcess(string name, string condition)
         {
-            // Fills hinputs and houtputs with only the matching process. The output table at index
-            // 0 therefore belongs to it.
+            // Adds the matching process's tables to hinputs and houtputs. The last output table
+            // therefore belongs to it.
             conditionList = ExtractXml2(name, @"module/processList/process");
 
             // Order matters: split into test conditions first, then normalise the trailing space
             // and leading minus, then convert to RPN.
-            GenSpecInfo(CheckCondition(GenTestCondition(condition, 0)));
+            GenSpecInfo(CheckCondition(GenTestCondition(condition, houtputs.Count - 1)));
         }
         public void ReadProcesses()
         {
@@ -464,7 +464,9 @@ namespace ConsoleApplication1
                             {
                                 // Any other name with '(' is absorbed as a single operand, for
                                 // example "a(i)" or "a(i).x", and is not split into an operator
-                                // and arguments.
+                                // and arguments, unless its argument is an expression.
+                                string name = StrToken;
+                                int open = number;
                                 StrToken = Connect(StrToken, ch);
                                 GetChar(msg, StrToken);
                                 while (Char.IsDigit(ch) || Char.IsLetter(ch) || IsUnder(ch))
@@ -499,6 +501,15 @@ namespace ConsoleApplication1
                                         WrXml(StrToken, msg);
                                     }
 
+                                }
+                                else
+                                {
+                                    // An expression argument is read as the argument of an
+                                    // operator, as for a declared method.
+                                    StrToken = name;
+                                    number = open;
+                                    InsertOpe(StrToken);
+                                    --number;
                                 }
 
                             }
@@ -676,6 +687,7 @@ namespace ConsoleApplication1
                         StrToken = Connect(StrToken, ch);
                         InsertOpe(StrToken);
                         GetChar(msg, StrToken);
+                        --number;
                     }
                     else
                     {
@@ -711,7 +723,7 @@ namespace ConsoleApplication1
 
                     GetChar(msg, StrToken);
                     while (ch == ' ' || ch == '\r' || ch == '\n') GetChar(msg, StrToken);
-                    if (msg.Substring(number, 8) == "end_case")
+                    if (msg.Substring(number).StartsWith("end_case"))
                     {
                         number += 8;
                         WrXml(StrToken, msg);
@@ -1161,13 +1173,13 @@ namespace ConsoleApplication1
                 {
                     StringBuilder tempSb = sb;
                     string tempString = tempSb.ToString();
-                    foreach (string parseResult in tempString.Split(new string[] { "and" }, StringSplitOptions.None))
+                    foreach (string parseResult in tempString.Split(new string[] { " and " }, StringSplitOptions.None))
                     {
                         foreach (string key in houtputs[num].Keys)
                         {
-                            // This is a substring test, so an output named "y" also matches inside
-                            // "yy" or "key".
-                            if (parseResult.Contains(key))
+                            // Only a whole name matches, so an output named "y" does not match
+                            // inside "yy" or "key".
+                            if (System.Text.RegularExpressions.Regex.IsMatch(parseResult, @"\b" + key + @"\b"))
                             {
                                 tempFlag = true;
                                 searchPossible = true;
@@ -1237,7 +1249,7 @@ namespace ConsoleApplication1
             bool tempFlag = false;
 
 
-            foreach (string parseResult in condition.ToString().Split(new string[] { "and" }, StringSplitOptions.None))
+            foreach (string parseResult in condition.ToString().Split(new string[] { " and " }, StringSplitOptions.None))
             
             {
                 foreach (VarTable tempSht in houtputs)
@@ -1245,7 +1257,7 @@ namespace ConsoleApplication1
 
                     foreach (string key in tempSht.Keys)
                     {
-                        if (parseResult.Contains(key))
+                        if (System.Text.RegularExpressions.Regex.IsMatch(parseResult, @"\b" + key + @"\b"))
                         {
                             tempFlag = true;
 
@@ -1768,10 +1780,11 @@ namespace ConsoleApplication1
 
                     // Blanks are skipped because the head may still contain them when it comes
                     // straight from the attribute.
-                    while (varinformation[i] == ' ')
+                    while (i != varinformation.Length && varinformation[i] == ' ')
                     {
                         ++i;
                     }
+                    if (i == varinformation.Length) break;
                     switch (varinformation[i])
                     {
                         case ':':
@@ -1952,7 +1965,7 @@ namespace ConsoleApplication1
                                 }
                                 if (varInput.IndexOf(":", i, nLastIndex3 - i) == -1)
                                 {
-                                    ids = varInput.Substring(i, nLastIndex3 - i - 1).Trim();
+                                    ids = varInput.Substring(i, nLastIndex3 - i).Trim();
                                     ht.Add(ids, null);
                                 }
                             }
@@ -2106,7 +2119,12 @@ namespace ConsoleApplication1
             while (CI != -1)
             {
                 CI = FXml.IndexOf("method ", CI);
-                if (CI != -1)
+                // The tail of "end_method" is not the start of a method.
+                if (CI > 0 && FXml[CI - 1] == '_')
+                {
+                    CI = CI + 7;
+                }
+                else if (CI != -1)
                 {
                     CI = CI + 7;
                     while (FXml[CI] == ' ')

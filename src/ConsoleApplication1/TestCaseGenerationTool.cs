@@ -124,6 +124,7 @@ namespace TestCaseGenerationTool
                         if (reader.Depth > 1)
                         {
                             nodeTemp = doc.CreateElement(reader.Name);
+                            nodeOne.AppendChild(nodeTemp);
                             iCount = reader.AttributeCount;
                             // Attributes are copied by walking them in order. MoveToContent below
                             // puts the reader back on the element.
@@ -149,6 +150,7 @@ namespace TestCaseGenerationTool
                         {
 
                             nodeOne = doc.CreateElement(reader.Name);
+                            root.AppendChild(nodeOne);
                             iCount = reader.AttributeCount;
                             reader.MoveToFirstAttribute();
                             for (int i = 0; i < iCount; i++)
@@ -176,16 +178,8 @@ namespace TestCaseGenerationTool
                         }
                         break;
                     case XmlNodeType.EndElement:
-                        // An end tag deeper than level 1 closes an inner element, which is
-                        // attached only now, once its text is set.
-                        if (reader.Depth > 1)
-                        {
-                            nodeOne.AppendChild(nodeTemp);
-                        }
-                        else
-                        {
-                            root.AppendChild(nodeOne);
-                        }
+                        // Elements are attached when they start, so an empty element and one
+                        // with child elements are kept too.
                         break;
                     case XmlNodeType.Attribute:
                         break;

@@ -38,15 +38,15 @@ namespace FSF_Evaluation
                     stack.Push(GetString(rng(operand1)));
                     break;
                 case "override":
-                    // For binary operators the right operand is popped first. Override and the
-                    // restriction helpers take it as their first argument, so operand1 here holds
-                    // the left-hand token.
+                    // For binary operators the right operand is popped first. The restriction
+                    // helpers take it as their first argument, so operand1 here holds the
+                    // left-hand token.
                     operand2 = stack.Pop();
                     operand1 = stack.Pop();
-                    // Override keeps the right-hand stack value's entries and lets the left-hand
-                    // value's entries replace them on matching keys. For example, with right
-                    // {a->1} and left {a->2, b->3} the result is {a->2, b->3}.
-                    stack.Push(GetString(Override(operand2, operand1)));
+                    // Override keeps the left-hand value's entries and lets the right-hand
+                    // value's entries replace them on matching keys. For example, with left
+                    // {a->1} and right {a->2, b->3} the result is {a->2, b->3}.
+                    stack.Push(GetString(Override(operand1, operand2)));
                     break;
                 case "domrt":
                     operand2 = stack.Pop();

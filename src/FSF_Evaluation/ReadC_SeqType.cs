@@ -161,9 +161,10 @@ namespace FSF_Evaluation
         {
             if (IsSeqValue(operand1) || IsSeqValue(operand2))
             {
-                // The result starts with operand2's elements, followed by operand1's non-empty
-                // ones. Empty strings are skipped, so that conc with "[]" adds no blank element.
+                // The result starts with operand2's elements, followed by operand1's. Empty
+                // strings are skipped, so that conc with "[]" adds no blank element.
                 List<string> list = GetList(operand2);
+                list.RemoveAll(value => value.Equals(""));
                 foreach (var value in GetList(operand1))
                 {
                     if (!value.Equals(""))
@@ -176,12 +177,12 @@ namespace FSF_Evaluation
             else
             {
                 string str = "";
-                foreach (var c in operand1.ToList())
+                foreach (var c in operand2.ToList())
                 {
                     char cc = (char)c;
                     str += cc.ToString();
                 }
-                foreach (var c in operand2.ToList())
+                foreach (var c in operand1.ToList())
                 {
                     char cc = (char)c;
                     str += cc.ToString();
@@ -214,7 +215,7 @@ namespace FSF_Evaluation
                 string result = "";
                 foreach(var str in opList)
                 {
-                    result = conc(result, str);
+                    result = conc(str, result);
                 }
                 return result;
             }

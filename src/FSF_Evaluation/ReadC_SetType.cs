@@ -113,9 +113,8 @@ namespace FSF_Evaluation
         }
         private string psubset(string operand1, string operand2)
         {
-            // The proper-subset check compares the raw text, so the same set written in a
-            // different order still counts as unequal.
-            if (!operand1.Equals(operand2) && subset(operand1,operand2).Equals("true"))
+            // A proper subset is a subset that does not hold every element of the other set.
+            if (subset(operand2,operand1).Equals("false") && subset(operand1,operand2).Equals("true"))
                 return "true";
             return "false";
         }

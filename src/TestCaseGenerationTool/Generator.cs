@@ -173,13 +173,13 @@ namespace TestCaseGenerationTool
 
         public string EvaluateTable(string fsf, NTVTable table)
         {
-            string postFSF = GetFormalyConditionEXCcomp(fsf, operandTable);
+            string postFSF = GetFormalyConditionEXCcomp(fsf, table);
             Println(postFSF);
             return readConditon.Read(postFSF);
         }
         public string GetInputsforCondition(string fsf, NTVTable table)
         {
-            string postFSF = GetFormalyConditionEXCcomp(fsf, operandTable);
+            string postFSF = GetFormalyConditionEXCcomp(fsf, table);
             return postFSF;
         }
 
@@ -1143,9 +1143,9 @@ namespace TestCaseGenerationTool
                 if (postFSF.Split(' ').Contains(NameValue.Key))
                 {
                     generatedValue = generator.GenerateRandomValueFromCompListType(operandTable.GetTypeFromName(NameValue.Key), compositeTypeTable);
-                    // Replace works on the raw string, not on tokens, so a name that is part of
-                    // another name is changed as well.
-                    postFSF = postFSF.Replace(NameValue.Key, generatedValue);
+                    // Only whole tokens are replaced, so a name that is part of another name is
+                    // left alone.
+                    postFSF = string.Join(" ", postFSF.Split(' ').Select(token => token == NameValue.Key ? generatedValue : token));
                     replacedOperand.Add(NameValue.Key);
                     addTestCase(NameValue.Key, generatedValue);
                 }
@@ -1198,7 +1198,7 @@ namespace TestCaseGenerationTool
             }
             else
             {
-                return generator.random.Next(Setting.GenValue);
+                return generator.random.Next(Setting.GenValue) + 1;
             }
         }
         /// <summary>
@@ -1559,14 +1559,16 @@ namespace TestCaseGenerationTool
 
 
                 // modify tokens come in field and value pairs after the record. A value that names
-                // a variable is replaced with a fresh random value of that field's type, while a
-                // literal value is used as it stands.
+                // a variable gets a fresh random value of that field's type, which the variable
+                // also takes, while a literal value is used as it stands.
                 for (int i = 1; i < tokens.Count() - 1; i += 2)
                 {
                     string type = GetTypeFromField(GetTypeFromName(tokens[0]), tokens[i]);
                     if (operandTable.Keys.Contains(tokens[i + 1]))
                     {
-                        answer[GetIdxFromField(GetTypeFromName(tokens[0]), tokens[i])] = GenValue(type);
+                        string newValue = GenValue(type);
+                        addTestCase(tokens[i + 1], newValue);
+                        answer[GetIdxFromField(GetTypeFromName(tokens[0]), tokens[i])] = newValue;
                     }
                     else
                     {

@@ -292,11 +292,9 @@ namespace TestCaseGenerationTool
 				sr.Close();
 				
 				sr = new StreamReader("ERPN.txt", Encoding.GetEncoding("Shift_JIS"));
-				foreach(Process process in module.GetProcessList()) {
-					line = sr.ReadLine();
-					if(Setting.GenerateErrorCase)
-						readRPN(line, process.GetErrorCaseTable());
-				}
+				line = sr.ReadLine();
+				if(Setting.GenerateErrorCase)
+					readRPN(line, module.GetProcess(name).GetErrorCaseTable());
 				sr.Close();
 				
 			}catch(IOException e) {
@@ -520,7 +518,8 @@ namespace TestCaseGenerationTool
 				// parsed directly as specification text.
 				if(fileName.Contains(".txt")){
 					Console.WriteLine("fileName: "+fileName);
-					readText(new StreamReader(fileName,Encoding.GetEncoding("Shift_JIS")),saveFileName);
+					using(StreamReader reader = new StreamReader(fileName,Encoding.GetEncoding("Shift_JIS")))
+						readText(reader,saveFileName);
 				}else {
 					readText(new StringReader(fileName),saveFileName);
 				}
@@ -591,14 +590,14 @@ namespace TestCaseGenerationTool
 					
 					while(sr.Peek() > -1) {
 						line	= sr.ReadLine();
-						// Condition lines are concatenated without separators until a line
-						// containing "end_process".
+						// Condition lines are joined with a space until a line containing
+						// "end_process".
 						if(line.Contains("end_process")) {
 							AddProcess(doc,pName,head,condition);
 							break;
 						}
 						TextControl.Println(line);
-						condition+=line;
+						condition+=(condition=="" ? "" : " ")+line;
 					}
 					return true;
 			}
@@ -626,10 +625,9 @@ namespace TestCaseGenerationTool
 		/// <param name="doc">XMLDocument</param>
 		/// <param name="td">型定義</param>
 		public void AddTypeD(XmlDocument doc,string td) {
-			// Each call overwrites the declaration text, so only the last type or const block read
-			// is kept.
+			// Each call appends to the declaration text, so every type and const block read is kept.
 			XmlNode typeD = doc.SelectSingleNode("module/typeDeclaration");
-			typeD.InnerText = td;
+			typeD.InnerText += td;
 		}
 		
 		
@@ -771,7 +769,7 @@ namespace TestCaseGenerationTool
 			return gen.GetInputsforCondition(condtion,table);
 		}
 		
-		public void SaveTC_AsCSVfile(string csvFileName) {
+		public string SaveTC_AsCSVfile(string csvFileName) {
 			try{
 				bool	append = false;
 				using (StreamWriter sw = new StreamWriter(csvFileName, append)) {
@@ -779,8 +777,10 @@ namespace TestCaseGenerationTool
 						sw.WriteLine("{0}, {1}, {2}",keyAndVal.Key,keyAndVal.Value.type,keyAndVal.Value.GetValue());
 					}
 				}
+				return "OK";
 			}catch(Exception  e){
 				Console.WriteLine(e.Message);
+				return e.Message;
 			}
 		}
 	}

@@ -225,8 +225,8 @@ namespace TestCaseGenerationTool
 			using (SaveFileDialog dialog = new SaveFileDialog()) {
 				dialog.Filter = "CSV (*.csv)|*.csv";
 				if(dialog.ShowDialog() != DialogResult.OK)	return;
-				manager.SaveTC_AsCSVfile(dialog.FileName);
-				Show(dialog.FileName);
+				string result = manager.SaveTC_AsCSVfile(dialog.FileName);
+				Show(result == "OK" ? dialog.FileName : result);
 			}
 		}
 

@@ -69,21 +69,18 @@ namespace TypeInfomation
                     if (this.appearCount == 2) Add(fieldName, "nil");
                     else
                     {
-                        this.appearCount++;
-                        // The list is reset to just this type, so only the repeated type is
-                        // tracked on the deeper level.
-                        this.appearList = fieldType + ",";
+                        // The deeper level tracks only the repeated type, one count higher; this
+                        // record's own list and count stay for its other fields.
                         FieldAndValues custom = new FieldAndValues(globalCompTypeTable[fieldType], generator,
-                            globalCompTypeTable, this.appearList, this.appearCount);
+                            globalCompTypeTable, fieldType + ",", this.appearCount + 1);
                         Add(fieldName, custom.getTable());
                     }
                 }
                 else if (globalCompTypeTable.Keys.Contains(fieldType))
                 {
-                    this.appearList += fieldType + ",";
                     //自分のテーブルに入る値はstringのテーブルにして扱う
                     FieldAndValues custom = new FieldAndValues(globalCompTypeTable[fieldType], generator,
-                        globalCompTypeTable, this.appearList, this.appearCount);
+                        globalCompTypeTable, this.appearList + fieldType + ",", this.appearCount);
                     // The nested record is stored as its getTable text, e.g. "[x:int:3,y:int:5]".
                     Add(fieldName, custom.getTable());
                 }

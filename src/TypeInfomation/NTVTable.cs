@@ -192,9 +192,8 @@ namespace TypeInfomation
                 {
                     string value = this[key].GetValue();
                     Console.WriteLine(key + ", " + value + ", " + this[key].values.Count());
-                    // The bound is re-read each pass while Next grows the list. So the padding
-                    // made for a list of length n is about (max - n) / 2 rounded up, not max - n.
-                    for (int i = 0; i < max - this[key].values.Count(); i++)
+                    // The padding made for a list of length n is max - n slots.
+                    for (int i = this[key].values.Count(); i < max; i++)
                     {
                         // Next appends a slot, SetValue writes the current value there, and Back
                         // keeps the index where it was.

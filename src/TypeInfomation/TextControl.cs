@@ -33,7 +33,7 @@ namespace TypeInfomation
         public static void PrintError(String message)
         {
             Console.Error.WriteLine(message);
-            Console.Error.Close();
+            Console.Error.Flush();
         }
         #endregion
 
@@ -294,8 +294,8 @@ namespace TypeInfomation
             {
                 count += 1;
                 text += GetStringSetFromList(li);
-                // The closing brace is added only after the last inner list, so an empty outer
-                // list returns "{" with no closing brace.
+                // The closing brace is added after the last inner list, or below when the outer
+                // list is empty.
                 if (count != listOflist.Count())
                 {
                     text += " ,";
@@ -305,6 +305,8 @@ namespace TypeInfomation
                     text += "} ";
                 }
             }
+            if (count == 0)
+                text += "}";
             return text;
         }
 
@@ -394,9 +396,9 @@ namespace TypeInfomation
         {
             Println(text);
             text = PackSpace(text);
-            // Splitting on '>' and trimming the '-' turns "a->b" into ["a", "b"]. A value that
-            // itself contains '>' is split further, and only indexes 0 and 1 are used.
-            String[] key_value = text.Split('>');
+            // Splitting at the first "->" turns "a->b" into ["a", "b"]; a value that itself
+            // contains "->" stays whole.
+            String[] key_value = text.Split(new string[] { "->" }, 2, StringSplitOptions.None);
             key_value[0] = key_value[0].TrimEnd('-');
             return key_value;
         }
@@ -413,6 +415,8 @@ namespace TypeInfomation
                 text = text.Remove(0, 1);
                 text = text.Remove(text.Length - 1, 1);
             }
+            if (text == "")
+                return dic;
             // mysplit2 respects both bracket kinds, so set or sequence values inside the map keep
             // their commas.
             String[] kvs = mysplit2(text,',');
@@ -548,13 +552,13 @@ namespace TypeInfomation
             int cnt = 0;
             foreach (char c in text)
             {
-                // Only square brackets are tracked, so commas inside braces still split; mysplit2
-                // also tracks braces.
-                if (c == '[')
+                // Brackets and braces are both tracked, so commas inside nested values do not
+                // split.
+                if (c == '[' || c == '{')
                 {
                     cnt += 1;
                 }
-                else if (c == ']')
+                else if (c == ']' || c == '}')
                 {
                     cnt -= 1;
                 }
@@ -777,9 +781,7 @@ namespace TypeInfomation
         /// </summary>
         public static bool IsType(String type, CompositeTypeTable comp)
         {
-            // Any map type is accepted here without checking its key and value, so the IsMapType
-            // branch below is never reached.
-            if (IsPrimitiveType(type) || IsSeqType(type) || IsMapType(type) || comp.Keys.Contains(type))
+            if (IsPrimitiveType(type) || IsSeqType(type) || comp.Keys.Contains(type))
             {
                 return true;
             }
@@ -789,7 +791,7 @@ namespace TypeInfomation
             }
             else if (IsMapType(type))
             {
-                String[] kv = getKV_Names(getKV_fromMap(type));
+                String[] kv = getKV_Names(getKV_fromMap(type), comp);
                 var k = kv[0];
                 var v = kv[1];
                 if (k == null || v == null)

@@ -25,17 +25,15 @@ namespace TypeInfomation
         /// </summary>
         public String GenerateRandomPowerSetValue(int length,String type,CompositeTypeTable typetable)
         {
-            // length is the size of the power set, so the base set has sqrt(length) elements. Note
-            // that a base of n elements really gives 2^n subsets: length 9 yields 3 base elements
-            // and 8 subsets.
+            // length is the size of the power set, so the base set has log2(length) elements: a
+            // base of n elements gives 2^n subsets.
             if (length == 0)
             {
                 return "{}";
             }
-            double root = Math.Sqrt(length);
+            double root = Math.Round(Math.Log(length, 2));
             List<String> powerSet = new List<String>();
-            // Size 2 is handled separately because sqrt(2) is not whole: it gives {} and one
-            // singleton.
+            // Size 2 gives {} and one singleton.
             if (length == 2)
             {
                 powerSet.Add("{}");
@@ -43,7 +41,7 @@ namespace TypeInfomation
                 powerSet.Add("{" + GenerateRandomValueFromCompListType(elemType, typetable) + "}");
                 return TextControl.GetStringSetFromList(powerSet);
             }
-            else if (!Math.Sqrt(length).Equals((int)root))
+            else if (!Math.Pow(2, root).Equals((double)length))
             {
                 return "nil";
             }
@@ -55,9 +53,11 @@ namespace TypeInfomation
                 string elem;
                 for (int i = 0; i < (int)root; i++)
                 {
-                    // Distinct elements are required so that the subsets differ. This loops
-                    // forever if the element type cannot produce enough distinct values.
+                    // Distinct elements are required so that the subsets differ. An element type
+                    // that cannot produce enough distinct values gives "nil".
                     elem = getValueNotContainList(elemType, list, typetable);
+                    if (list.Contains(elem))
+                        return "nil";
                     list.Add(elem);
                     powerSet.Add("{" + elem + "}");
                 }
@@ -127,10 +127,11 @@ namespace TypeInfomation
         private String getValueNotContainList(String type, List<String> list, CompositeTypeTable typetable)
         {
             String value;
+            int cnt = 0;
             do
             {
                 value = GenerateRandomValueFromCompListType(type, typetable);
-            } while (list.Contains(value));
+            } while (list.Contains(value) && cnt++ < 10000);
             return value;
         }
 

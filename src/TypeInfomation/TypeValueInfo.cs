@@ -57,8 +57,8 @@ namespace TypeInfomation
         /// </summary>
         public void SetClearValue()
         {
-            // Leaves idx unchanged. If idx was past 0, later GetValue or SetValue calls go out of
-            // range.
+            // The index goes back to the single remaining slot.
+            idx = 0;
             values.Clear();
             values.Add("nil");
         }
