@@ -115,14 +115,9 @@ namespace AutoTestCaseGeneration
             {
                 set1.Add(s);
             }
-            string tstr;
             // Adds one value not in result to operand 1 so the intersection is exactly result, not
             // all of operand 1. If the element type gives no fresh value, operand 1 stays result.
-            int cnt = 0;
-            do
-            {
-                tstr = generateStringValue();
-            } while (set1.Contains(tstr) && cnt++ < 10000);
+            string tstr = getValueNotContainList(set1);
 
             if (!set1.Contains(tstr))
                 set1.Add(tstr);
@@ -136,12 +131,7 @@ namespace AutoTestCaseGeneration
             // The same new value, one not in result, goes into both operands, so it is removed by
             // the difference and result remains.
             t.setOperand1(result);
-            string s;
-            int cnt = 0;
-            do
-            {
-                s = generateStringValue();
-            } while (result.Contains(s) && cnt++ < 10000);
+            string s = getValueNotContainList(result);
             if (!result.Contains(s))
             {
                 t.addOperand1(s);
@@ -278,6 +268,20 @@ namespace AutoTestCaseGeneration
             {
                 return generator.GenerateRandomValueFromCompType(compositeTypeTable[generateType], compositeTypeTable);
             }
+        }
+        /// <summary>
+        /// Draws until the value is not in list. After 10000 draws the last value is returned even
+        /// if it is in list, so an element type with too few values cannot loop forever.
+        /// </summary>
+        private string getValueNotContainList(List<string> list)
+        {
+            string value;
+            int cnt = 0;
+            do
+            {
+                value = generateStringValue();
+            } while (list.Contains(value) && cnt++ < 10000);
+            return value;
         }
         private List<string> generateStringList()
         {
