@@ -179,13 +179,11 @@ namespace FSF_Evaluation
                 string str = "";
                 foreach (var c in operand2.ToList())
                 {
-                    char cc = (char)c;
-                    str += cc.ToString();
+                    str += c.ToString();
                 }
                 foreach (var c in operand1.ToList())
                 {
-                    char cc = (char)c;
-                    str += cc.ToString();
+                    str += c.ToString();
                 }
                 return str;
 

@@ -174,10 +174,8 @@ namespace TypeInfomation
             // max is the longest values list among the non-sym entries. A sym entry neither sets
             // nor receives padding.
             int max = -1;
-            string key;
-            foreach (string kt in this.Keys)
+            foreach (string key in this.Keys)
             {
-                key = (string)kt;
                 if (!sym.Contains(key))
                 {
                     if (this[key].values.Count() > max) max = this[key].values.Count();
@@ -185,9 +183,8 @@ namespace TypeInfomation
             }
 
             //要素数が同じになるように
-            foreach (string kt in this.Keys)
+            foreach (string key in this.Keys)
             {
-                key = (string)kt;
                 if (!sym.Contains(key))
                 {
                     string value = this[key].GetValue();
@@ -199,7 +196,7 @@ namespace TypeInfomation
                         // keeps the index where it was.
                         this[key].Next();
                         Console.WriteLine(key + ", " + value + ", " + this[key].values.Count());
-                        this[key].SetValue((string)value);
+                        this[key].SetValue(value);
                         this[key].Back();
                     }
                 }
@@ -211,10 +208,8 @@ namespace TypeInfomation
         {
             //この計算のかけ方はおそい
             int max = -1;
-            string key;
-            foreach (string kt in this.Keys)
+            foreach (string key in this.Keys)
             {
-                key = (string)kt;
                 if (!sym.Contains(key))
                 {
                     if (this[key].values.Count() > max) max = this[key].values.Count();
@@ -222,9 +217,8 @@ namespace TypeInfomation
             }
 
             //要素数が同じになるように
-            foreach (string kt in this.Keys)
+            foreach (string key in this.Keys)
             {
-                key = (string)kt;
                 if (!sym.Contains(key))
                 {
                     string value = this[key].GetValue();

@@ -41,7 +41,7 @@ namespace TypeInfomation
                 powerSet.Add("{" + GenerateRandomValueFromCompListType(elemType, typetable) + "}");
                 return TextControl.GetStringSetFromList(powerSet);
             }
-            else if (!Math.Pow(2, root).Equals((double)length))
+            else if (!Math.Pow(2, root).Equals(length))
             {
                 return "nil";
             }
@@ -160,7 +160,7 @@ namespace TypeInfomation
                             // Real values are an integer in -3..3 plus one decimal in 0.0..0.9, so
                             // they range from -3.0 to 3.9. The text format follows the current
                             // culture.
-                            return "" + ((double)(random.Next(7)-3 + random.Next(10) / 10.0));
+                            return "" + (random.Next(7)-3 + random.Next(10) / 10.0);
                         }
 
                     case "string":
