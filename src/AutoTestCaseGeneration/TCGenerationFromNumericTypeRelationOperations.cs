@@ -234,7 +234,6 @@ namespace AutoTestCaseGeneration
         public TestCase TCGFromRealTypeRelation(string operand1, string Operator, string operand2, string result)
         {
             TestCase testcase = new TestCase();
-            Random r = new Random();
             float lv1, lv2;
 
             bool op1isv = isVariable(operand1);
@@ -374,7 +373,6 @@ namespace AutoTestCaseGeneration
         public TestCase TCGFromRealTypeUnaryRelation(string operand1, string Operator, string result)
         {
             TestCase testcase = new TestCase();
-            Random r = new Random();
 
             float lv1;
 
@@ -829,8 +827,6 @@ namespace AutoTestCaseGeneration
             String line1, line2;
             StreamReader sr = null;
 
-            //configの{ }を分割
-            char[] split = { '{', '}' };
 
             try
             {
@@ -965,7 +961,6 @@ namespace AutoTestCaseGeneration
         /// </summary>
         private string callTCG(params string[] args)
         {
-            int argCount = args.Length;
             System.Console.WriteLine(args[0] + "," + args[1] + "," + args[2] + "," + args[3]);
             TestCase testcase = TCGFromIntTypeRelation(args[0], args[1], args[2], args[3]);
             testcase.showTestCase();
@@ -986,7 +981,6 @@ namespace AutoTestCaseGeneration
         //テストケース生成メソッドを呼び出し
         public TestCase selectTypeforTCG(string input)
         {
-            string bk = input;
             String[] splitInput = input.Split(' ');
             TestCase testcase;
             // The first word selects the solver. An unrecognised first word returns null.

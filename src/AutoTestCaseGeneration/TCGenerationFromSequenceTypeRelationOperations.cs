@@ -554,8 +554,6 @@ namespace AutoTestCaseGeneration
         {
             string seq1 = generator.generateStringSeq(4, generateType);
             string seq2 = "aa";
-            string j = "[bb,cc]";
-            string h = "[[a],[b],[aa,bb],[cc,dd]]";
             string s = "3";
             string c = "100";
             string e = "{aa,bb,cc,dd,ee}";

@@ -10,7 +10,6 @@ namespace ConsoleApplication1
 		public void GenFixRPN() {
 			StreamReader rdr = null;
 			StringBuilder fixed_rpn = new StringBuilder();
-			string line;
 
 			try {
 				rdr = new StreamReader("RPN.txt", Encoding.GetEncoding("Shift_JIS"));

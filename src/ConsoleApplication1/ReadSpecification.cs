@@ -546,8 +546,7 @@ namespace ConsoleApplication1
                             // This local flag1 shadows the field. It is true when the word is a
                             // type or constant with priority 20 (such as nat, true or nil), and
                             // such a word is pushed as an operand.
-                            VarTable sht1 = new VarTable();
-                            sht1 = Hash();
+                            VarTable sht1 = Hash();
 
                             bool flag1 = sht1.Contains(StrToken) && (int)sht1[StrToken] == 20;
 
@@ -1242,10 +1241,7 @@ namespace ConsoleApplication1
             StringBuilder sbpreConditionSet = new StringBuilder();
             StringBuilder sbguardConditionSet = new StringBuilder();
 
-            string msg = condition;
             // object variable 처리
-            String[] temp = msg.Split(' ');
-            StringBuilder newCondition = new StringBuilder();
             bool tempFlag = false;
 
 
@@ -1867,7 +1863,6 @@ namespace ConsoleApplication1
             ArrayList list = new ArrayList(20);
             String ids = "";
             int i = 0;
-            int k;
 
             while (varInput[i] == ' ') { i++; }
             // Skips the three characters of the leading keyword and the blanks after it.
@@ -2114,7 +2109,6 @@ namespace ConsoleApplication1
             String sXml = " ";
 
             int CI = 0;
-            CI = 0;
 
             while (CI != -1)
             {
@@ -2257,8 +2251,7 @@ namespace ConsoleApplication1
             int car2 = 2;
             String sTemp = (String)s;
             sTemp = sTemp.Substring(0, sTemp.Length - 1);
-            VarTable sht = new VarTable();
-            sht = Hash();
+            VarTable sht = Hash();
             if (sht.Contains(StrToken))
             {
                 if (sht.Contains(sTemp))
@@ -2501,8 +2494,7 @@ namespace ConsoleApplication1
         // 주어진 단어가 ReservedWord Table에 존재 하면 true, 아니라면 false 반환
         private bool Reserve(string StrToken)
         {
-            VarTable sht = new VarTable();
-            sht = Hash();
+            VarTable sht = Hash();
 
             if (sht.Contains(StrToken))
                 return true;

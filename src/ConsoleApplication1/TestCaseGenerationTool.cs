@@ -200,7 +200,7 @@ namespace TestCaseGenerationTool
 
         public XmlNode GettypeDeclarationNode()
         {
-            return GetElementsByTagName("typeDeclaration")[0]; ;
+            return GetElementsByTagName("typeDeclaration")[0];
         }
         public XmlNode GetvariableDeclarationNode()
         {

@@ -241,7 +241,6 @@ namespace FSF_Evaluation
 
         private void ReadCompTypeOperators(string[] tokens, Stack<string> stack, int count, int i)
         {
-            List<string> operandList = new List<string>();
             switch (tokens[i])
             {
                 case ".":

@@ -196,7 +196,6 @@ namespace TestCaseGenerationTool
             operandTable.ClearValues(modifyVarList);
 
             string postFSF;
-            string genInput = "";
 
 
             //リストの集合から順列を生成
@@ -527,7 +526,6 @@ namespace TestCaseGenerationTool
 
 
             string elem = "";
-            List<string> getElems = new List<string>();
             string[] temps;
             int operandLength = 0;
 
@@ -566,7 +564,6 @@ namespace TestCaseGenerationTool
             string elem = "";
             string compType;
             List<string> getElems = new List<string>();
-            int operandLength = 0;
 
             if (op == "modify")
             {
@@ -775,7 +772,6 @@ namespace TestCaseGenerationTool
 
                 string condition = operandTable.GetValueFromName(formula);
                 string[] tokens = condition.Split(' ');
-                string op = tokens.Last();
 
                 string opCategory = opInfo.GetCategory(tokens.Last());
 
@@ -816,7 +812,6 @@ namespace TestCaseGenerationTool
             string[] tokens = condition.Split(' ');
 
 
-            string op = tokens.Last();
             //コンポジットタイプのどのオペレータかをトークン配列に入れて来る
             string opCategory = opInfo.GetCategory(tokens.Last());
 
@@ -870,7 +865,6 @@ namespace TestCaseGenerationTool
             string condition = operandTable.GetValueFromName(rel);
             string[] tokens = condition.Split(' ');
             string op = tokens.Last();
-            string opCategory = opInfo.GetCategory(tokens.Last());
 
             if (op.Equals("not"))
             {
@@ -960,7 +954,6 @@ namespace TestCaseGenerationTool
 
             string asmOperand;
             string valueOperand;
-            string value;
             bool b = true;
 
             Println(operand1 + ":" + operand2 + ":" + op);
@@ -998,7 +991,6 @@ namespace TestCaseGenerationTool
 
                 asmOperand = null;
                 valueOperand = null;
-                value = null;
                 b = true;
 
                 Println("L723: operand1:" + operand1 + " , operand2:" + operand2 + " , op:" + op);
@@ -1549,7 +1541,6 @@ namespace TestCaseGenerationTool
 
             }
 
-            string[] parm = getArgs(tokens);
 
             string[] answer = TextControl.mysplit2(temp, ',');
             if (op == "modify")

@@ -414,9 +414,8 @@ namespace TestCaseGenerationTool
 		}
 		
 		private string ReadUntilSC(string firstRead,TextReader sr){
-			string con="";
+			string con=firstRead;
 			string line="???";
-			con = firstRead;
 			// Keeps appending lines until the accumulated text ends with ';' or an empty line is
 			// read; a null ReadLine at end of input would reach PackSpace, so a definition must be
 			// terminated before the reader runs out.
@@ -430,9 +429,8 @@ namespace TestCaseGenerationTool
 		}
 		
 		private string ReadUntilSCNonPack(string firstRead,TextReader sr){
-			string con="";
+			string con=firstRead;
 			string line="???";
-			con = firstRead;
 			while(line!=""&& !((con.Last()).Equals(';')))	{
 				line	= "\n"+sr.ReadLine();
 				con +=line;
@@ -537,15 +535,12 @@ namespace TestCaseGenerationTool
 		}
 		private void readText(TextReader sr,string saveFileName) {
 			string line;
-			string cmd="";
-			bool ret = false;
 			XmlDocument doc = new XmlDocument();
 			doc.Load("./Files/BASE.xml");
 			while(sr.Peek() > -1) {
 				line	= sr.ReadLine();
 				if(line=="")	continue;
-				cmd = line.Split(' ')[0];
-				ret = ReadCommand2(doc,line,sr);
+				ReadCommand2(doc,line,sr);
 				
 			}
 			sr.Close();
