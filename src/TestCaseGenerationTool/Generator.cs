@@ -199,20 +199,20 @@ namespace TestCaseGenerationTool
 
 
             //リストの集合から順列を生成
-            List<string> abcd = TextControl.Permutation(alfList);
+            List<string> permutations = TextControl.Permutation(alfList);
             // Permutation of an empty alfList can yield an empty list, which is why the Count
             // check below comes before RemoveAt(0).
             List<string> genFSs = new List<string>();
 
             //空のリスト
-            if (abcd.Count != 0)
+            if (permutations.Count != 0)
             {
                 //元のリストを除く
-                abcd.RemoveAt(0);
+                permutations.RemoveAt(0);
             }
 
 
-            foreach (string oneOfListName in abcd)
+            foreach (string oneOfListName in permutations)
             {
 
                 //アルファベットのリストから、名前のリストを生成
