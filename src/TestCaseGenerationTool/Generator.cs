@@ -179,8 +179,7 @@ namespace TestCaseGenerationTool
         }
         public string GetInputsforCondition(string fsf, NTVTable table)
         {
-            string postFSF = GetFormalyConditionEXCcomp(fsf, table);
-            return postFSF;
+            return GetFormalyConditionEXCcomp(fsf, table);
         }
 
 

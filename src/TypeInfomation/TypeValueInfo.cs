@@ -37,8 +37,7 @@ namespace TypeInfomation
 
         public string GetValues()
         {
-            string value = TextControl.GetStringArray(values.ToArray());
-            return value;
+            return TextControl.GetStringArray(values.ToArray());
         }
 
         public void SetValue(string value)
